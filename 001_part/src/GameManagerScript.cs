@@ -499,12 +499,11 @@ public class GameManagerScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The default here is 40, while Start loads with a default of 20, so the value seen before
-	/// anything is saved depends on which path read it.
+	/// The default is 20, the same as Start loads.
 	/// </summary>
 	public static float getMouseSensitivity()
 	{
-		GameManagerScript.sensitivity = UnityEngine.PlayerPrefs.GetFloat("sensitivity", 40);
+		GameManagerScript.sensitivity = UnityEngine.PlayerPrefs.GetFloat("sensitivity", 20);
 		return GameManagerScript.sensitivity;
 	}
 

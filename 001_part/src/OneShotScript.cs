@@ -72,8 +72,7 @@ public class OneShotScript : MonoBehaviour {
 					Bullet bullet = null;
 					
 					Vector3 heading = transform.forward;
-					// Base speed 30 scaled by speedMultiplier; the velocity below multiplies it
-					// again, so a multiplier of 2 gives 30*2*2 = 120.
+					// Base speed 30 scaled by speedMultiplier, the same as the bullet's speed.
 					heading = ((Vector3)((heading.normalized * 30f) * speedMultiplier));
 					
 					bullet = LevelManagerScript.spawnBullet(transform.position, transform.rotation);
@@ -85,7 +84,7 @@ public class OneShotScript : MonoBehaviour {
 					bullet.speed = ((30 * speedMultiplier));
 					
 					
-					bullet.rigidbody.velocity = ((Vector3)(heading * speedMultiplier));
+					bullet.rigidbody.velocity = heading;
 					bullet.transform.LookAt((bullet.transform.position + heading));
 				}				
 				

@@ -770,9 +770,6 @@ public class SteamManager : MonoBehaviour
                 Debug.Log("Saving bytes to Remote Storage : " + b.Length);
                 bool success = SteamRemoteStorage.FileWrite(saveFileName, b, b.Length);
                 Debug.Log("Save Success : " + success);
-                // Cleared only on the cloud path, so a local save leaves the flag set and later
-                // calls keep saving.
-                fileSaveRequired = false;
             }
             else
             {
@@ -780,6 +777,7 @@ public class SteamManager : MonoBehaviour
                 Debug.Log("Saving bytes to Local File : " + b.Length);
                 File.WriteAllBytes(Application.persistentDataPath + Path.DirectorySeparatorChar + saveFileName, b);
             }
+            fileSaveRequired = false;
         }
 
    }
