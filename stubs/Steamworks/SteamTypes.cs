@@ -137,20 +137,12 @@ namespace Steamworks
 
 	public struct LeaderboardScoresDownloaded_t
 	{
-		public SteamLeaderboard_t m_hSteamLeaderboard;
 		public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
 		public int m_cEntryCount;
 	}
 
-	// Ranks start at 1; 0 means no rank.
 	public struct LeaderboardScoreUploaded_t
 	{
-		public byte m_bSuccess;
-		public SteamLeaderboard_t m_hSteamLeaderboard;
-		public int m_nScore;
-		public byte m_bScoreChanged;
-		public int m_nGlobalRankNew;
-		public int m_nGlobalRankPrevious;
 	}
 
 	public struct LeaderboardEntry_t
@@ -158,6 +150,5 @@ namespace Steamworks
 		public CSteamID m_steamIDUser;
 		public int m_nGlobalRank;
 		public int m_nScore;
-		public int m_cDetails;
 	}
 }

@@ -149,8 +149,7 @@ namespace Steamworks
 			}
 			CSteamID me = SteamUser.GetSteamID();
 			int previous = RankOf(b, me);
-			bool changed = previous == 0 || score < b.entries[previous - 1].score;
-			if (changed)
+			if (previous == 0 || score < b.entries[previous - 1].score)
 			{
 				if (previous != 0)
 				{
@@ -158,10 +157,7 @@ namespace Steamworks
 				}
 				int n = details == null ? 0 : Math.Max(0, Math.Min(count, details.Length));
 				Entry e = new Entry { user = me, score = score, details = new int[n] };
-				if (n > 0)
-				{
-					Array.Copy(details, e.details, n);
-				}
+				Array.Copy(details ?? e.details, e.details, n);
 				int at = 0;
 				while (at < b.entries.Count && b.entries[at].score <= score)
 				{
@@ -169,15 +165,7 @@ namespace Steamworks
 				}
 				b.entries.Insert(at, e);
 			}
-			return SteamAPI.PostResult(new LeaderboardScoreUploaded_t
-			{
-				m_bSuccess = 1,
-				m_hSteamLeaderboard = board,
-				m_nScore = score,
-				m_bScoreChanged = (byte)(changed ? 1 : 0),
-				m_nGlobalRankNew = RankOf(b, me),
-				m_nGlobalRankPrevious = previous,
-			});
+			return SteamAPI.PostResult(new LeaderboardScoreUploaded_t());
 		}
 
 		// Global: ranks start to end; around the user: the user's rank + start to rank + end, nothing
@@ -210,7 +198,7 @@ namespace Steamworks
 			}
 			SteamLeaderboardEntries_t entries = new SteamLeaderboardEntries_t { m_SteamLeaderboardEntries = ++lastDownload };
 			downloads[lastDownload] = rows;
-			return SteamAPI.PostResult(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboard = board, m_hSteamLeaderboardEntries = entries, m_cEntryCount = rows.Count });
+			return SteamAPI.PostResult(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboardEntries = entries, m_cEntryCount = rows.Count });
 		}
 
 		// Copies up to count detail values; answers false past the downloaded count.
@@ -226,7 +214,6 @@ namespace Steamworks
 			entry.m_steamIDUser = e.user;
 			entry.m_nGlobalRank = e.rank;
 			entry.m_nScore = e.score;
-			entry.m_cDetails = e.details.Length;
 			if (details != null)
 			{
 				Array.Copy(e.details, details, Math.Max(0, Math.Min(count, Math.Min(details.Length, e.details.Length))));
