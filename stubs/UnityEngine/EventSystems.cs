@@ -33,11 +33,6 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 		public bool used;
-
-		public void Use()
-		{
-			used = true;
-		}
 	}
 
 	public enum MoveDirection
