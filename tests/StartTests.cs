@@ -1,4 +1,5 @@
 using System.IO;
+using Steamworks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -17,6 +18,7 @@ public class StartTests : Host
 		StartGame();
 
 		Assert.False(GameManagerScript.IsSteamEnabled());
+		Assert.False(Application.quitRequested);
 		Assert.True(GameManagerScript.gameInitialized);
 		Assert.True(GameManagerScript.classAudio.mute);
 		Assert.Equal("J", MyStandaloneInputModule.GetCustomKeyMap("Jump"));
@@ -30,5 +32,14 @@ public class StartTests : Host
 		Assert.Equal(1234, GameManagerScript.getTimeForLevel("jumping"));
 		Assert.True(GameManagerScript.getSecretUnlocked("RITUAL"));
 		Assert.Equal(string.Empty, GameManagerScript.celebrateWorld);
+	}
+
+	[Fact]
+	public void QuitsWhenSteamStartsTheGameAgain()
+	{
+		SteamAPI.relaunch = true;
+		StartGame(owned: true);
+		Assert.True(Application.quitRequested);
+		Assert.False(GameManagerScript.IsSteamEnabled());
 	}
 }

@@ -821,7 +821,7 @@ public class GameManagerScript : MonoBehaviour
 			if (i >= GameManagerScript.worldLevelHashtable[GameManagerScript.currentWorld].Length)
 			{
 				GameManagerScript.toWorldMenu = true;
-				GameManagerScript.steamManager.IndicateAchievementProgress("ACH_" + GameManagerScript.currentWorld.ToUpper(), (uint)(GameManagerScript.worldStarCountHashtable[GameManagerScript.currentWorld] * 3), (uint)(GameManagerScript.worldLevelHashtable[GameManagerScript.currentWorld].Length * 3));
+				GameManagerScript.steamManager.IndicateAchievementProgress("ACH_" + GameManagerScript.currentWorld.ToUpper(), (uint)GameManagerScript.worldStarCountHashtable[GameManagerScript.currentWorld], (uint)(GameManagerScript.worldLevelHashtable[GameManagerScript.currentWorld].Length * 3));
 				GameManagerScript.currentWorld = GameManagerScript.getNextWorldForWorld(GameManagerScript.currentWorld);
 				Application.LoadLevel("mainmenu");
 				return true;
@@ -1079,7 +1079,7 @@ public class GameManagerScript : MonoBehaviour
 				{
 					GameManagerScript.celebrateWorld = text;
 					UnityEngine.Debug.Log("Star Earned : " + GameManagerScript.celebrateWorld);
-					GameManagerScript.steamManager.IndicateAchievementProgress("ACH_" + GameManagerScript.celebrateWorld.ToUpper(), (uint)(GameManagerScript.worldStarCountHashtable[GameManagerScript.celebrateWorld] * 3), (uint)(GameManagerScript.worldLevelHashtable[GameManagerScript.celebrateWorld].Length * 3));
+					GameManagerScript.steamManager.IndicateAchievementProgress("ACH_" + GameManagerScript.celebrateWorld.ToUpper(), (uint)GameManagerScript.worldStarCountHashtable[GameManagerScript.celebrateWorld], (uint)(GameManagerScript.worldLevelHashtable[GameManagerScript.celebrateWorld].Length * 3));
 				}
 				// Fires only on the crossing: the stored count was below the threshold and the new
 				// count reaches it, so the unlock is reported once.

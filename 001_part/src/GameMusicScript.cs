@@ -60,7 +60,7 @@ public class GameMusicScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A zero or negative length skips the fade, since the timer is not positive; panLength is
+	/// A zero or negative length skips the fade and sets the target level at once; panLength is
 	/// forced to 1 only to avoid dividing by zero.
 	/// </summary>
 	public virtual void panVolume(float l, float t)
@@ -71,6 +71,8 @@ public class GameMusicScript : MonoBehaviour
 		if (this.panLength <= 0)
 		{
 			this.panLength = 1;
+			this.level = this.volumeLevelTo;
+			this.__set();
 		}
 		this.timer = t;
 	}

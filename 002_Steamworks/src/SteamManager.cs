@@ -43,18 +43,20 @@ public class SteamManager : MonoBehaviour
             DontDestroyOnLoad(this.gameObject);
         }
         // Each failure below clears steaming, and every later step checks it, so the game keeps
-        // running offline with a local save file instead of quitting.
+        // running offline with a local save file instead of quitting; only a relaunch through
+        // Steam quits this copy.
         if (steaming)
         {
             // Check for dependencies
             try
             {
-                // When this returns true the process was relaunched through the Steam client; here
-                // that only turns Steam off for this copy.
+                // When this returns true the Steam client starts the game again, so this copy
+                // turns Steam off and quits.
                 if (SteamAPI.RestartAppIfNecessary(new AppId_t(298600u)))
                 {
                     Debug.LogError("Steam client not found! Exiting.");
                     steaming = false;
+                    Application.Quit();
                     Debug.Log("Could not connect to Steam. Terminating Program.");
                 }
             }

@@ -15,6 +15,8 @@ namespace Steamworks
 		internal static bool initialized;
 		internal static AppId_t appId;
 		internal static SteamAPIWarningMessageHook_t hook;
+		// Set only by a test: the game was not started through Steam, which starts it again.
+		internal static bool relaunch;
 
 		static readonly Queue<Action> pending = new Queue<Action>();
 		static readonly List<object> listeners = new List<object>();
@@ -23,7 +25,7 @@ namespace Steamworks
 		public static bool RestartAppIfNecessary(AppId_t unOwnAppID)
 		{
 			appId = unOwnAppID;
-			return false;
+			return relaunch;
 		}
 
 		public static bool Init()
@@ -57,6 +59,7 @@ namespace Steamworks
 		internal static void Reset()
 		{
 			owned = false;
+			relaunch = false;
 			initialized = false;
 			appId = default(AppId_t);
 			hook = null;

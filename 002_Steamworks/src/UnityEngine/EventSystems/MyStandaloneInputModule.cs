@@ -115,7 +115,7 @@ namespace UnityEngine.EventSystems
 				return string.Empty + keycode + "\nreserved";
 			// Joystick buttons in this range are ignored. The prompt is returned again and rebind
 			// mode stays open, waiting for a keyboard or mouse key.
-			if (keycode >= KeyCode.JoystickButton1 && keycode <= KeyCode.Joystick4Button19)
+			if (keycode >= KeyCode.JoystickButton0 && keycode <= KeyCode.Joystick4Button19)
 				return "press key to rebind";
 			// The key being rebound is left out of the duplicate check, so pressing the key it
 			// already holds passes and is saved again, and no two actions end up on the same key.
