@@ -96,6 +96,25 @@ public abstract class Host : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// What the scripts log to the console while the action runs.
+	/// </summary>
+	protected static string Logged(Action action)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	protected static GameObject Make(string name, params Type[] components)
 	{
 		GameObject go = new GameObject(name);

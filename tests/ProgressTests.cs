@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -171,20 +170,10 @@ public class ProgressTests : Host
 		byte[] save = File.ReadAllBytes(SavePath());
 		// Header 10 bytes, "jumping" 13, "shooting" 14, then a cut inside the third name.
 		File.WriteAllBytes(SavePath(), save.Take(40).ToArray());
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		GameObject manager;
-		try
-		{
-			manager = StartGame();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		GameObject manager = null;
+		string log = Logged(() => manager = StartGame());
 		Assert.True(GameManagerScript.gameInitialized);
-		Assert.Contains("Error reading file", log.ToString());
+		Assert.Contains("Error reading file", log);
 		Assert.Equal(500, GameManagerScript.getTimeForLevel("shooting"));
 		Assert.Equal(999999, GameManagerScript.getTimeForLevel("straightshooting"));
 		Assert.Equal(4, GameManagerScript.worldStarCountHashtable["city"]);

@@ -60,20 +60,13 @@ public class SteamTests : Host
 			Finish(level, 1000, 7);
 		// The city's progress, all 60 of its 60 stars, is reported on the new stars and again on
 		// leaving its last level.
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try
+		string log = Logged(() =>
 		{
 			GameManagerScript.checkWorldCompletion();
 			GameManagerScript.gotoNextLevel();
 			Pump(manager);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Equal(2, log.ToString().Split("'ACH_CITY' progress callback, (60,60)").Length - 1);
+		});
+		Assert.Equal(2, log.Split("'ACH_CITY' progress callback, (60,60)").Length - 1);
 		GameManagerScript.checkAndAwardAchievements();
 		Assert.True(Achieved("ACH_CITY"));
 		Assert.False(Achieved("ACH_VILLAGE"));
