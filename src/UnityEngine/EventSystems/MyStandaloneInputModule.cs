@@ -26,15 +26,15 @@ namespace UnityEngine.EventSystems
 			keyMap = new Dictionary<string, KeyCode>();
 			// Saved bindings are read from PlayerPrefs. The second argument is used when nothing
 			// has been saved yet.
-			keyMap.Add("Up", (KeyCode) PlayerPrefs.GetInt("customKeyUp",119));
-			keyMap.Add("Down", (KeyCode) PlayerPrefs.GetInt("customKeyDown",115));
-			keyMap.Add("Right", (KeyCode) PlayerPrefs.GetInt("customKeyRight",100));
-			keyMap.Add("Left", (KeyCode) PlayerPrefs.GetInt("customKeyLeft",97));
-			keyMap.Add("Jump", (KeyCode) PlayerPrefs.GetInt("customKeyJump",32));
-			keyMap.Add("Fire", (KeyCode) PlayerPrefs.GetInt("customKeyFire",323));
-			keyMap.Add("Restart",(KeyCode) PlayerPrefs.GetInt("customKeyRestart",114));
-			keyMap.Add("Back", (KeyCode) PlayerPrefs.GetInt("customKeyBack",113));
-			keyMap.Add("Look", (KeyCode) PlayerPrefs.GetInt("customKeyLook",102));
+			keyMap.Add("Up", (KeyCode) PlayerPrefs.GetInt("customKeyUp",(int) KeyCode.W));
+			keyMap.Add("Down", (KeyCode) PlayerPrefs.GetInt("customKeyDown",(int) KeyCode.S));
+			keyMap.Add("Right", (KeyCode) PlayerPrefs.GetInt("customKeyRight",(int) KeyCode.D));
+			keyMap.Add("Left", (KeyCode) PlayerPrefs.GetInt("customKeyLeft",(int) KeyCode.A));
+			keyMap.Add("Jump", (KeyCode) PlayerPrefs.GetInt("customKeyJump",(int) KeyCode.Space));
+			keyMap.Add("Fire", (KeyCode) PlayerPrefs.GetInt("customKeyFire",(int) KeyCode.Mouse0));
+			keyMap.Add("Restart",(KeyCode) PlayerPrefs.GetInt("customKeyRestart",(int) KeyCode.R));
+			keyMap.Add("Back", (KeyCode) PlayerPrefs.GetInt("customKeyBack",(int) KeyCode.Q));
+			keyMap.Add("Look", (KeyCode) PlayerPrefs.GetInt("customKeyLook",(int) KeyCode.F));
 		}
 		
 		/// <summary>
