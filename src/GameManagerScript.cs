@@ -286,25 +286,23 @@ public class GameManagerScript : MonoBehaviour
 	public static int getWorldIndexFromWorld(string w)
 	{
 		int result = 0;
-		string text;
-		text = w;
-		if (text == "city")
+		if (w == "city")
 		{
 			result = 0;
 		}
-		else if (text == "village")
+		else if (w == "village")
 		{
 			result = 1;
 		}
-		else if (text == "forest")
+		else if (w == "forest")
 		{
 			result = 2;
 		}
-		else if (text == "swamp")
+		else if (w == "swamp")
 		{
 			result = 3;
 		}
-		else if (text == "mountains")
+		else if (w == "mountains")
 		{
 			result = 4;
 		}
@@ -1096,7 +1094,7 @@ public class GameManagerScript : MonoBehaviour
 		GameManagerScript.steamManager.SetWorldStats(GameManagerScript.worldCompletionHashtable["city"], GameManagerScript.worldCompletionHashtable["village"], GameManagerScript.worldCompletionHashtable["forest"], GameManagerScript.worldCompletionHashtable["swamp"], GameManagerScript.worldCompletionHashtable["mountains"]);
 		// Stars as a whole-number percentage of the maximum, e.g. 30 of 60 city stars (20 levels x
 		// 3) gives 50.
-		GameManagerScript.steamManager.SetWorldStars((int)(100f * GameManagerScript.worldStarCountHashtable["city"] / (float)(GameManagerScript.worldLevelHashtable["city"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["village"] / (float)(GameManagerScript.worldLevelHashtable["village"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["forest"] / (float)(GameManagerScript.worldLevelHashtable["forest"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["swamp"] / (float)(GameManagerScript.worldLevelHashtable["swamp"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["mountains"] / (float)(GameManagerScript.worldLevelHashtable["mountains"].Length * 3)));
+		GameManagerScript.steamManager.SetWorldStars((int)(100f * GameManagerScript.worldStarCountHashtable["city"] / (GameManagerScript.worldLevelHashtable["city"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["village"] / (GameManagerScript.worldLevelHashtable["village"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["forest"] / (GameManagerScript.worldLevelHashtable["forest"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["swamp"] / (GameManagerScript.worldLevelHashtable["swamp"].Length * 3)), (int)(100f * GameManagerScript.worldStarCountHashtable["mountains"] / (GameManagerScript.worldLevelHashtable["mountains"].Length * 3)));
 	}
 
 	public virtual void Awake()

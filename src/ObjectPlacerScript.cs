@@ -31,7 +31,7 @@ public class ObjectPlacerScript : MonoBehaviour {
 	
 	public virtual void  Awake()
 	{
-		if ((((UnityEngine.Object)GrassManager) == ((UnityEngine.Object)null)))
+		if ((GrassManager == null))
 			GrassManager = new GameObject("GrassManager");
 		
 		// Half-extents: a scale of 10 gives a grid from -5 to +5 on x and z.
@@ -74,7 +74,7 @@ public class ObjectPlacerScript : MonoBehaviour {
 
 					GameObject g = (GameObject)UnityEngine.Object.Instantiate(@object);
 					g.transform.parent = GrassManager.transform;
-					g.transform.position = ((Vector3)(rayHit.point + (transform.up * groundClearance)));
+					g.transform.position = (rayHit.point + (transform.up * groundClearance));
 					
 					jitter = UnityEngine.Random.insideUnitSphere;
 					g.transform.localScale += new Vector3((scaleJitter.x * jitter.x), (scaleJitter.y * jitter.y), (scaleJitter.z * jitter.z));

@@ -43,7 +43,7 @@ public class OneShotScript : MonoBehaviour {
 	{
 		transform.renderer.enabled = false;
 		
-		if ((((UnityEngine.Object)playerHead) == ((UnityEngine.Object)null)))
+		if ((playerHead == null))
 			playerHead = GameObject.Find("Head").transform;
 			
 		reset();
@@ -51,12 +51,11 @@ public class OneShotScript : MonoBehaviour {
 	
 	public virtual void Update()
 	{
-		bool f = true;
 		if (LevelManagerScript.gameState != GameState.gsPlaying)
 			return;
 		
 		
-		if ((triggered == f && (fired == false)))
+		if ((triggered && (fired == false)))
 		{
 			RaycastHit rayHit = new RaycastHit();
 			Vector3 dir = (playerHead.position - transform.position);
@@ -73,7 +72,7 @@ public class OneShotScript : MonoBehaviour {
 					
 					Vector3 heading = transform.forward;
 					// Base speed 30 scaled by speedMultiplier, the same as the bullet's speed.
-					heading = ((Vector3)((heading.normalized * 30f) * speedMultiplier));
+					heading = ((heading.normalized * 30f) * speedMultiplier);
 					
 					bullet = LevelManagerScript.spawnBullet(transform.position, transform.rotation);
 					bullet.renderer.material.color = new Color(0.53f, 0f, 0.54f, 1f);

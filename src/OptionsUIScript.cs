@@ -345,8 +345,7 @@ public class OptionsUIScript : MonoBehaviour {
 
 	public virtual void  toggleWindowedMode()
 	{
-		bool Mode = true;
-		if ((Screen.fullScreen == Mode))
+		if ((Screen.fullScreen == true))
 			windowedText.text = "fullscreen";
 		else
 			windowedText.text = "windowed";
@@ -452,8 +451,6 @@ public class OptionsUIScript : MonoBehaviour {
 	
 	public virtual void  changeResolution()
 	{
-		int dir = (int)resolutionSlider.value;
-		
 		selectedRes = (int)Mathf.Clamp(resolutionSlider.value, 0, Screen.resolutions.Length-1);
 		refresh();
 	}

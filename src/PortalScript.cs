@@ -109,7 +109,7 @@ public class PortalScript : MonoBehaviour
 		timer += Time.deltaTime;
 		
 		// Shrinks to nothing over 0.5s: at a timer of 0.26 the scale is 0.48 of the original.
-		transform.localScale = ((Vector3)(localScale * UnityEngine.Mathf.Clamp01(1f - (timer * 2f))));
+		transform.localScale = (localScale * UnityEngine.Mathf.Clamp01(1f - (timer * 2f)));
 	}
 	
 	public virtual void  Main()

@@ -613,14 +613,13 @@ public class SteamManager : MonoBehaviour
     /// </summary>
     public string Truncate(string text, int maxLength, string suffix = "/")
     {
-        string truncateText = text;
         if (maxLength > 0)
         {
             int length = maxLength - suffix.Length;
 
             // no room for suffix
             if (length <= 0)
-                return truncateText;
+                return text;
 
             if (text != null && text.Length > maxLength)
             {
@@ -628,7 +627,7 @@ public class SteamManager : MonoBehaviour
             }
         }
 
-        return truncateText;
+        return text;
     }
 
    
