@@ -190,16 +190,11 @@ public class GameManagerScript : MonoBehaviour
 		GameManagerScript.worldStarCountHashtable.Add("forest", 0);
 		GameManagerScript.worldStarCountHashtable.Add("swamp", 0);
 		GameManagerScript.worldStarCountHashtable.Add("mountains", 0);
-		string[] array = new string[] { "jumping", "shooting", "straightshooting", "twotier", "corridors", "strafeshooting", "roomclear", "twovertical", "balcony", "newgarden", "tight", "newfishmarket", "restaurant", "crawlyway", "tootight", "citysteps", "newcatwalk", "spiraldrop1", "hotel", "thewaydown" };
-		GameManagerScript.worldLevelHashtable.Add("city", array);
-		string[] array2 = new string[] { "jumpad", "choice", "elevation", "fork1", "jumptest", "bombsquad", "fork2", "trip1", "eitherside", "platformer1", "vantagepoint", "fork3", "oneeighty", "bounce", "pingpong", "smallgallery", "straighthop", "plato", "reversi1", "verticalchase" };
-		GameManagerScript.worldLevelHashtable.Add("village", array2);
-		string[] array3 = new string[] { "torpedointro", "forestintro", "mountain", "uturn", "deepdrop", "thepass", "passage", "reversi", "gallery2", "dirty", "forestjump", "forestdrop", "bungee", "homingfield", "courtyard", "ninefire", "hominggame", "hominggallery", "mustparryhard", "tightrun", "heliintro", "juggling" };
-		GameManagerScript.worldLevelHashtable.Add("forest", array3);
-		string[] array4 = new string[] { "portals", "stareintro", "sidedrop", "darktight", "spiraldrop2", "catwalk2", "darkbalcony", "darkpassage", "darkhotel", "eighttier", "darkmountain", "dribble", "cliffhanger", "cliffhanger2", "distract", "darkfishmarket", "straightfire", "graph", "bridged2", "bringtherain", "darkreversi", "bridged" };
-		GameManagerScript.worldLevelHashtable.Add("swamp", array4);
-		string[] array5 = new string[] { "hetro", "hirdles", "nofloortele", "hetro3", "newbcrossfire", "iceman", "platformsjumper2", "hetro4", "jpclimb2", "iciclehop", "darkcqc", "stepping", "tiptoeing", "jpclimb", "platformer", "tolovelyplanet" };
-		GameManagerScript.worldLevelHashtable.Add("mountains", array5);
+		GameManagerScript.worldLevelHashtable.Add("city", new string[] { "jumping", "shooting", "straightshooting", "twotier", "corridors", "strafeshooting", "roomclear", "twovertical", "balcony", "newgarden", "tight", "newfishmarket", "restaurant", "crawlyway", "tootight", "citysteps", "newcatwalk", "spiraldrop1", "hotel", "thewaydown" });
+		GameManagerScript.worldLevelHashtable.Add("village", new string[] { "jumpad", "choice", "elevation", "fork1", "jumptest", "bombsquad", "fork2", "trip1", "eitherside", "platformer1", "vantagepoint", "fork3", "oneeighty", "bounce", "pingpong", "smallgallery", "straighthop", "plato", "reversi1", "verticalchase" });
+		GameManagerScript.worldLevelHashtable.Add("forest", new string[] { "torpedointro", "forestintro", "mountain", "uturn", "deepdrop", "thepass", "passage", "reversi", "gallery2", "dirty", "forestjump", "forestdrop", "bungee", "homingfield", "courtyard", "ninefire", "hominggame", "hominggallery", "mustparryhard", "tightrun", "heliintro", "juggling" });
+		GameManagerScript.worldLevelHashtable.Add("swamp", new string[] { "portals", "stareintro", "sidedrop", "darktight", "spiraldrop2", "catwalk2", "darkbalcony", "darkpassage", "darkhotel", "eighttier", "darkmountain", "dribble", "cliffhanger", "cliffhanger2", "distract", "darkfishmarket", "straightfire", "graph", "bridged2", "bringtherain", "darkreversi", "bridged" });
+		GameManagerScript.worldLevelHashtable.Add("mountains", new string[] { "hetro", "hirdles", "nofloortele", "hetro3", "newbcrossfire", "iceman", "platformsjumper2", "hetro4", "jpclimb2", "iciclehop", "darkcqc", "stepping", "tiptoeing", "jpclimb", "platformer", "tolovelyplanet" });
 	}
 
 	/// <summary>
@@ -639,25 +634,25 @@ public class GameManagerScript : MonoBehaviour
 		{
 			if (s == "GUNPART2" || s == "GUNPART3" || s == "GUNPART4" || s == "GUNPART5")
 			{
-				int num = 0;
+				int gunParts = 0;
 				if (GameManagerScript.getSecretUnlocked("GUNPART2"))
 				{
-					num++;
+					gunParts++;
 				}
 				if (GameManagerScript.getSecretUnlocked("GUNPART3"))
 				{
-					num++;
+					gunParts++;
 				}
 				if (GameManagerScript.getSecretUnlocked("GUNPART4"))
 				{
-					num++;
+					gunParts++;
 				}
 				if (GameManagerScript.getSecretUnlocked("GUNPART5"))
 				{
-					num++;
+					gunParts++;
 				}
 				// Gun parts progress is reported against 4 pieces, GUNPART2 to GUNPART5.
-				GameManagerScript.steamManager.IndicateAchievementProgress("ACH_GUNPART", (uint)num, 4);
+				GameManagerScript.steamManager.IndicateAchievementProgress("ACH_GUNPART", (uint)gunParts, 4);
 			}
 			GameManagerScript.CheckAndSaveUpdates();
 			GameManagerScript.checkAndAwardAchievements();
@@ -909,106 +904,106 @@ public class GameManagerScript : MonoBehaviour
 		{
 			GameManagerScript.awardAchievement("ACH_GUNPART");
 		}
-		int num = 0;
+		int secretCount = 0;
 		if (GameManagerScript.getSecretUnlocked("GUNPART2"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GUNPART3"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GUNPART4"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GUNPART5"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GOLDENPURSE"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GOLDPHONE"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("PINKCD"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("PLANETSHRINE"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("COLAGLASS"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("HUNGRYSAMURAI"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GRAVES"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GOLDENBOMBER"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("HIDDENGUN"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("GOLDENKATANA"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("PEARLDAGGER"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("FORESTGUY"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("DRINK"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("SWAMPBUDDY"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("HIDEOUT"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("BIRDSNEST"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("TICKET"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("RITUALDETAILS"))
 		{
-			num++;
+			secretCount++;
 		}
 		if (GameManagerScript.getSecretUnlocked("RITUAL"))
 		{
-			num++;
+			secretCount++;
 		}
 		// Requires all 23 listed secrets; this must stay in step with the total passed for
 		// ACH_SECRETS in updateSecretsUnlocked.
-		if (num == 23)
+		if (secretCount == 23)
 		{
 			GameManagerScript.awardAchievement("ACH_SECRETS");
 		}
-		GameManagerScript.steamManager.SetSecretsCount(num);
+		GameManagerScript.steamManager.SetSecretsCount(secretCount);
 		if (GameManagerScript.getSecretUnlocked("PEARLDAGGER"))
 		{
 			GameManagerScript.awardAchievement("ACH_PEARLDAGGER");
@@ -1040,56 +1035,56 @@ public class GameManagerScript : MonoBehaviour
 	{
 		GameManagerScript.celebrateWorld = string.Empty;
 		// Iterates over a copy of the keys because other tables are written inside the loop.
-		foreach (string text in new System.Collections.Generic.List<string>(GameManagerScript.worldLevelHashtable.Keys))
+		foreach (string world in new System.Collections.Generic.List<string>(GameManagerScript.worldLevelHashtable.Keys))
 		{
-			int num = 0;
+			int levelData = 0;
 			// Starts at all three bits, then is ANDed with each level's data, so one missing star
 			// bit anywhere clears that bit for the whole world.
-			int num2 = 7;
-			int num3 = 0;
-			int num4 = 0;
-			string[] array = GameManagerScript.worldLevelHashtable[text];
-			for (int i = 0; i < array.Length; i++)
+			int completion = 7;
+			int playedCount = 0;
+			int starCount = 0;
+			string[] levels = GameManagerScript.worldLevelHashtable[world];
+			for (int i = 0; i < levels.Length; i++)
 			{
-				num = GameManagerScript.getDataForLevel(array[i]);
-				num2 &= num;
-				if ((num & 1) == 1)
+				levelData = GameManagerScript.getDataForLevel(levels[i]);
+				completion &= levelData;
+				if ((levelData & 1) == 1)
 				{
-					num4++;
+					starCount++;
 				}
-				if ((num & 2) == 2)
+				if ((levelData & 2) == 2)
 				{
-					num4++;
+					starCount++;
 				}
-				if ((num & 4) == 4)
+				if ((levelData & 4) == 4)
 				{
-					num4++;
+					starCount++;
 				}
-				if (num > 0)
+				if (levelData > 0)
 				{
-					num3++;
+					playedCount++;
 				}
 			}
-			GameManagerScript.worldStarCountHashtable[text] = num4;
+			GameManagerScript.worldStarCountHashtable[world] = starCount;
 			if (GameManagerScript.gameInitialized)
 			{
-				if (GameManagerScript.worldCompletionHashtable[text] != num2)
+				if (GameManagerScript.worldCompletionHashtable[world] != completion)
 				{
-					GameManagerScript.celebrateWorld = text;
+					GameManagerScript.celebrateWorld = world;
 					UnityEngine.Debug.Log("Star Earned : " + GameManagerScript.celebrateWorld);
 					GameManagerScript.steamManager.IndicateAchievementProgress("ACH_" + GameManagerScript.celebrateWorld.ToUpper(), (uint)GameManagerScript.worldStarCountHashtable[GameManagerScript.celebrateWorld], (uint)(GameManagerScript.worldLevelHashtable[GameManagerScript.celebrateWorld].Length * 3));
 				}
 				// Fires only on the crossing: the stored count was below the threshold and the new
 				// count reaches it, so the unlock is reported once.
-				if (GameManagerScript.worldCompletionCountHashtable[text] < GameManagerScript.worldProgressCountHashtable[text] && GameManagerScript.worldProgressCountHashtable[text] <= num3)
+				if (GameManagerScript.worldCompletionCountHashtable[world] < GameManagerScript.worldProgressCountHashtable[world] && GameManagerScript.worldProgressCountHashtable[world] <= playedCount)
 				{
-					GameManagerScript.celebrateWorld = GameManagerScript.getNextWorldForWorld(text);
+					GameManagerScript.celebrateWorld = GameManagerScript.getNextWorldForWorld(world);
 					UnityEngine.Debug.Log("World unlocked : " + GameManagerScript.celebrateWorld);
 				}
 			}
 			// These are stored only after the comparisons above, which need the previous values.
-			GameManagerScript.worldCompletionCountHashtable[text] = num3;
-			GameManagerScript.worldCompletionHashtable[text] = num2;
+			GameManagerScript.worldCompletionCountHashtable[world] = playedCount;
+			GameManagerScript.worldCompletionHashtable[world] = completion;
 		}
 		GameManagerScript.steamManager.SetWorldStats(GameManagerScript.worldCompletionHashtable["city"], GameManagerScript.worldCompletionHashtable["village"], GameManagerScript.worldCompletionHashtable["forest"], GameManagerScript.worldCompletionHashtable["swamp"], GameManagerScript.worldCompletionHashtable["mountains"]);
 		// Stars as a whole-number percentage of the maximum, e.g. 30 of 60 city stars (20 levels x

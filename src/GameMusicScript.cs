@@ -92,22 +92,22 @@ public class GameMusicScript : MonoBehaviour
 	/// </summary>
 	public virtual void attemptChangeTrack(string world)
 	{
-		int num = 0;
+		int track = 0;
 		if (world == "menu")
 		{
-			num = 0;
+			track = 0;
 		}
 		else
 		{
-			num = GameManagerScript.getWorldIndexFromWorld(world) + 1;
+			track = GameManagerScript.getWorldIndexFromWorld(world) + 1;
 		}
-		if (this.number == num || num < 0 || num >= this.musicFiles.Length)
+		if (this.number == track || track < 0 || track >= this.musicFiles.Length)
 		{
 			return;
 		}
-		if (this.musicFiles[num] != null)
+		if (this.musicFiles[track] != null)
 		{
-			this.number = num;
+			this.number = track;
 			this.audio.clip = this.musicFiles[this.number];
 			this.audio.Play();
 		}

@@ -125,10 +125,10 @@ public class OptionsUIScript : MonoBehaviour {
 	{
 		switchToMenu(string.Empty);
 		// The whole-second time modulo 3 picks one of three background tints.
-		float badass = (Mathf.Floor(Time.time)%3);
+		float tint = (Mathf.Floor(Time.time)%3);
 		//many background colors for the options
-		if (badass == 1) bgimage.color = new Color(0.996078431372549f,0.513725490196078f, 0.576470588235294f ,0.9607843137254902f);
-		else if (badass == 2) bgimage.color =new Color(0.2039215686274510f,0.611764705882353f, 0.752941176470588f ,0.9607843137254902f);
+		if (tint == 1) bgimage.color = new Color(0.996078431372549f,0.513725490196078f, 0.576470588235294f ,0.9607843137254902f);
+		else if (tint == 2) bgimage.color =new Color(0.2039215686274510f,0.611764705882353f, 0.752941176470588f ,0.9607843137254902f);
 		else bgimage.color = new Color(0.760784313725490f,0.301960784313725f, 0.345098039215686f ,0.9607843137254902f);
 	
 		// The slider covers 0..1 while sensitivity covers 0..5, so a sensitivity of 2.5 sits at

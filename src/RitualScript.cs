@@ -26,9 +26,9 @@ public class RitualScript : MonoBehaviour
 	{
 		timeLeft = 29.9f;
 		inside = false;
-		foreach (GameObject ua in revalables)
+		foreach (GameObject revealable in revalables)
 		{
-			ua.SetActive(false);
+			revealable.SetActive(false);
 		}
 	}
 	
@@ -56,9 +56,9 @@ public class RitualScript : MonoBehaviour
 		if ((!GameManagerScript.classAudio.mute))
 			audio.Play();
 		
-		foreach (GameObject ua in revalables)
+		foreach (GameObject revealable in revalables)
 		{
-			ua.SetActive(true);
+			revealable.SetActive(true);
 		}
 		LevelManagerScript.whiteness.animate();
 		GameManagerScript.updateSecretsUnlocked("RITUAL");

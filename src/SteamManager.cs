@@ -757,9 +757,9 @@ public class SteamManager : MonoBehaviour
                    writer.Write((byte)GetLevelDataForLevel(kvp.Key));
                 }
                 writer.Write("$SECRETS");
-                foreach (string kvp in secretsUnlocked)
+                foreach (string secret in secretsUnlocked)
                 {
-                   writer.Write(kvp);
+                   writer.Write(secret);
                 }
                 writer.Write("$END");
                 writer.Close();
