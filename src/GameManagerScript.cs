@@ -269,9 +269,7 @@ public class GameManagerScript : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		string text = string.Empty;
-		text = text + GameManagerScript.worldCompletionCountHashtable[w] + "/";
-		return text + GameManagerScript.worldProgressCountHashtable[w];
+		return GameManagerScript.worldCompletionCountHashtable[w] + "/" + GameManagerScript.worldProgressCountHashtable[w];
 	}
 
 	/// <summary>
